@@ -21,6 +21,15 @@ namespace TorneVel.Api.V3
         /// </summary>
         public List<device> list { get; private set; }
 
+        public device this[string device_id]
+        {
+            get
+            {
+                if (list == null) return null;
+                return list.FirstOrDefault(device => device.device_id == device_id);
+            }
+        }
+
         /// <summary>
         /// コンストラクタ
         /// </summary>

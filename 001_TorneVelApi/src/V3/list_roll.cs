@@ -15,6 +15,15 @@ namespace TorneVel.Api.V3
         /// </summary>
         public List<roll> list { get; private set; }
 
+        public roll this[string roll_id]
+        {
+            get
+            {
+                if (list == null) return null;
+                return list.FirstOrDefault(roll => roll.roll_id == roll_id);
+            }
+        }
+
         /// <summary>
         /// コンストラクタ
         /// </summary>

@@ -195,13 +195,13 @@ namespace TorneVel.ExportRollHistory.Datas
             {
                 switch (weather)
                 {
-                    case 0:
-                        return "晴";
                     case 1:
-                        return "曇";
+                        return "晴";
                     case 2:
-                        return "雨";
+                        return "曇";
                     case 3:
+                        return "雨";
+                    case 4:
                         return "雪";
                 }
             }
