@@ -11,7 +11,7 @@ namespace TorneVel.Api.Core
     /// </summary>
     internal class BrivaRixClient
     {
-        private const string BASE_URL = "https://service.example/api";
+        private static readonly string BASE_URL = Environment.GetEnvironmentVariable("TORNEVEL_API_URL") ?? "https://service.example/api";
 
         private static object lockSingleton = new object();
         private static BrivaRixClient instance;
