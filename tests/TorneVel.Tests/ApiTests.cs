@@ -11,8 +11,6 @@ namespace TorneVel.Tests
     /// </summary>
     public class ApiTests
     {
-        private static readonly DateTime DAY1 = new DateTime(2026, 12, 1);
-
         [Fact]
         public async Task Login_returns_the_user_and_in_v2_his_base()
         {

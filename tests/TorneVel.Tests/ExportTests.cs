@@ -19,8 +19,6 @@ namespace TorneVel.Tests
     /// </summary>
     public class ExportTests
     {
-        private static readonly DateTime DAY1 = new DateTime(2026, 12, 1);
-
         private static readonly string BASE_DIR = Path.Combine(
             Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "TalvoBex", LOGIN_ID, "RollHistory", "東京営業所_1");
 

@@ -18,6 +18,9 @@ namespace TorneVel.Tests
         public const string PLAIN_PASSWORD = "pass1234";
         public static readonly string PASSWORD = Convert.ToBase64String(Encoding.UTF8.GetBytes(PLAIN_PASSWORD));
 
+        /// <summary>The first day with rolls in the stub's data.</summary>
+        public static readonly DateTime DAY1 = new DateTime(2026, 12, 1);
+
         public static async Task<T> ok<T>(T api) where T : BrivaRixBase
         {
             string error = null;
