@@ -31,48 +31,34 @@ namespace TorneVel.ExportRollHistory
 
         private async void buttonLogin_Click(object sender, EventArgs e)
         {
-            string message;
-            try
-            {
-                message = await executeLogin(textBoxLoginId.Text, textBoxPassword.Text);
-            }
-            catch (Exception ex)
-            {
-                message = ExceptionUtil.getMessage("ログインに失敗しました。", ex);
-            }
-            showMessage(message);
+            await showResult(() => executeLogin(textBoxLoginId.Text, textBoxPassword.Text), "ログインに失敗しました。");
         }
 
         private async void buttonExport_Click(object sender, EventArgs e)
         {
-            string message;
-            try
-            {
-                message = await executeExport();
-            }
-            catch (Exception ex)
-            {
-                message = ExceptionUtil.getMessage("出力に失敗しました。", ex);
-            }
-            showMessage(message);
+            await showResult(executeExport, "出力に失敗しました。");
         }
 
-        private void buttonOpenDir_Click(object sender, EventArgs e)
+        private async void buttonOpenDir_Click(object sender, EventArgs e)
+        {
+            await showResult(() => Task.FromResult(executeOpenDir()), "フォルダを開けませんでした。");
+        }
+
+        /// <summary>
+        /// 処理を実行し、返されたメッセージか例外のメッセージを表示する。
+        /// </summary>
+        private async Task showResult(Func<Task<string>> work, string failure)
         {
             string message;
             try
             {
-                message = executeOpenDir();
+                message = await work();
             }
             catch (Exception ex)
             {
-                message = ExceptionUtil.getMessage("フォルダを開けませんでした。", ex);
+                message = ExceptionUtil.getMessage(failure, ex);
             }
-            showMessage(message);
-        }
 
-        private void showMessage(string message)
-        {
             if (message != null)
             {
                 MessageBox.Show(this, message, Text);

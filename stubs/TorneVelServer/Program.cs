@@ -103,8 +103,7 @@ JsonObject History(JsonObject entry)
 JsonObject Check(JsonObject home) => Pick(home, ["check_1", "check_2", "check_3", "check_4", "check_5",
     "no_check_1", "no_check_2", "no_check_3", "no_check_4", "no_check_5"]);
 
-JsonArray RollsOn(Call call, string[] keys) =>
-    JsonList(Rows("rolls").Where(roll => DateOf(roll) == call.Date("date")).Select(roll => Pick(RollV3(roll), keys)));
+IEnumerable<JsonObject> RollsOn(Call call) => Rows("rolls").Where(roll => DateOf(roll) == call.Date("date")).Select(RollV3);
 
 JsonArray Devices(string[] keys) => JsonList(Rows("devices").Select(device => Pick(device, keys)));
 
@@ -134,9 +133,9 @@ var endPoints = new Dictionary<string, Func<Call, JsonNode>>
     ["/v1/list_worker"] = call => Workers(["worker_id", "worker_name"]),
     ["/v2/list_worker"] = call => Workers(["worker_id", "worker_name"]),
     ["/v3/list_worker"] = call => Workers(["base_id", "worker_id", "worker_name"]),
-    ["/v1/list_roll"] = call => RollsOn(call, rollV1),
-    ["/v2/list_roll"] = call => RollsOn(call, rollV2),
-    ["/v3/list_roll"] = call => JsonList(Rows("rolls").Where(roll => DateOf(roll) == call.Date("date")).Select(RollV3)),
+    ["/v1/list_roll"] = call => JsonList(RollsOn(call).Select(roll => Pick(roll, rollV1))),
+    ["/v2/list_roll"] = call => JsonList(RollsOn(call).Select(roll => Pick(roll, rollV2))),
+    ["/v3/list_roll"] = call => JsonList(RollsOn(call)),
     ["/v2/get_check"] = call => Check(Find("bases", "base_id", call.User["base_id"])!),
     ["/v3/list_check"] = call => JsonList(Rows("bases").Select(home =>
     {
