@@ -103,7 +103,11 @@ JsonObject History(JsonObject entry)
 JsonObject Check(JsonObject home) => Pick(home, ["check_1", "check_2", "check_3", "check_4", "check_5",
     "no_check_1", "no_check_2", "no_check_3", "no_check_4", "no_check_5"]);
 
-IEnumerable<JsonObject> RollsOn(Call call) => Rows("rolls").Where(roll => DateOf(roll) == call.Date("date")).Select(RollV3);
+IEnumerable<JsonObject> RollsOn(Call call)
+{
+    var date = call.Date("date");
+    return Rows("rolls").Where(roll => DateOf(roll) == date).Select(RollV3).ToList();
+}
 
 JsonArray Devices(string[] keys) => JsonList(Rows("devices").Select(device => Pick(device, keys)));
 
