@@ -40,12 +40,21 @@ namespace TorneVel.Api.Core
 
         private bool lastResult = false;
         private ManualResetEventSlim resetEvent = null;
+        private readonly object lockAccess = new object();
 
         public async Task<bool> accessAync()
         {
             // A second await while one is pending does not send again; it waits for the same
-            // signal and shares its result.
-            if (resetEvent != null)
+            // signal and shares its result. The check and the new event share a lock, so awaits
+            // begun on two threads at once send one request.
+            ManualResetEventSlim pending;
+            lock (lockAccess)
+            {
+                pending = resetEvent;
+                resetEvent = resetEvent ?? new ManualResetEventSlim(false);
+            }
+
+            if (pending != null)
             {
                 await Task.Run(() => waitResult());
                 return lastResult;
@@ -53,8 +62,6 @@ namespace TorneVel.Api.Core
 
             // Handlers are attached before access so a fast reply cannot set the event before
             // anyone listens.
-            resetEvent = new ManualResetEventSlim(false);
-
             Success += signalSuccess;
             Error += signalError;
 
