@@ -104,12 +104,12 @@ namespace TorneVel.Api.Core
             }
             catch (Exception ex)
             {
-                ExceptionUtil.getMessage("BrivaRixClient access exception", ex);
+                contents = ExceptionUtil.getMessage("BrivaRixClient access exception", ex);
             }
             finally
             {
                 // Runs on success and on exception, so every request gets exactly one result;
-                // after a failure success is false and contents may be null.
+                // after an exception success is false and contents holds its message.
                 BrivaRixResponse response = new BrivaRixResponse(success, contents);
                 request.result(response);
             }
