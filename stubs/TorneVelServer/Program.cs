@@ -1,5 +1,5 @@
 // TorneVelServer: a stand-in for the TorneVel alcohol-check (点呼) service, which can't be reached
-// from here. It serves every end point that the client in 001_TorneVelApi calls, under /api, and
+// from here. It serves every end point that the client in TorneVelApi calls, under /api, and
 // computes each answer from data.json and the request: the user from the Basic Authorization
 // header (login id and the Base64 of the password), filters by date, base and company, names
 // joined from the ids, diff_* from the worker's previous roll, and history snapshots of the rolls.
