@@ -32,7 +32,7 @@ namespace TorneVel.Api.Core
       };
       // Content must be a single JSON object; a JSON null yields null and the ToDictionary call
       // then throws. WriteIndented affects only writing, not this read.
-      return ((Dictionary<string, JsonElement>)JsonSerializer.Deserialize(Content, typeof(Dictionary<string, JsonElement>), options))
+      return JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(Content, options)
         .ToDictionary(e => e.Key, e => new BrivaRixValue(e.Value));
     }
 
@@ -44,7 +44,7 @@ namespace TorneVel.Api.Core
       };
       // Content must be a JSON array of objects; every element is wrapped, so each record keeps
       // its own keys.
-      return ((List<Dictionary<string, JsonElement>>)JsonSerializer.Deserialize(Content, typeof(List<Dictionary<string, JsonElement>>), options))
+      return JsonSerializer.Deserialize<List<Dictionary<string, JsonElement>>>(Content, options)
         .Select(o => o.ToDictionary(e => e.Key, e => new BrivaRixValue(e.Value))).ToList();
     }
   }
@@ -54,9 +54,9 @@ namespace TorneVel.Api.Core
   /// </summary>
   internal class BrivaRixValue
   {
-    private System.Text.Json.JsonElement json;
+    private JsonElement json;
 
-    public BrivaRixValue(System.Text.Json.JsonElement json)
+    public BrivaRixValue(JsonElement json)
     {
       this.json = json;
     }
@@ -76,7 +76,7 @@ namespace TorneVel.Api.Core
     /// </summary>
     public int? valueAsIntN()
     {
-      if (json.ValueKind == System.Text.Json.JsonValueKind.Null)
+      if (json.ValueKind == JsonValueKind.Null)
       {
         return null;
       }
@@ -90,7 +90,7 @@ namespace TorneVel.Api.Core
 
     public bool? valueAsBoolN()
     {
-      if (json.ValueKind == System.Text.Json.JsonValueKind.Null)
+      if (json.ValueKind == JsonValueKind.Null)
       {
         return null;
       }
