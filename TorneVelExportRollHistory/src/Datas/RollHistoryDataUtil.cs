@@ -9,12 +9,12 @@ namespace TorneVel.ExportRollHistory.Datas
     public static class RollHistoryDataUtil
     {
 
-        private const int STATUS_SCHEDULE = 0;      //予定
-        private const int STATUS_COMMTED_APPROVAL = 20;      //承認
-        private const int STATUS_RESUME_PAUSE_1 = 24;      //再開
-        private const int STATUS_RESUME_PAUSE_2 = 25;      //再開
-        private const int STATUS_COMMTED_DENY = 30;      //否認
-        private const int STATUS_SCHEDULE_DELETED = 31;   //予定削除
+        private const int STATUS_SCHEDULE = list_roll_history.STATUS_SCHEDULE;      //予定
+        private const int STATUS_COMMTED_APPROVAL = list_roll_history.STATUS_COMMTED_APPROVAL;      //承認
+        private const int STATUS_RESUME_PAUSE_1 = list_roll_history.STATUS_RESUME_PAUSE_1;      //再開
+        private const int STATUS_RESUME_PAUSE_2 = list_roll_history.STATUS_RESUME_PAUSE_2;      //再開
+        private const int STATUS_COMMTED_DENY = list_roll_history.STATUS_COMMTED_DENY;      //否認
+        private const int STATUS_SCHEDULE_DELETED = list_roll_history.STATUS_SCHEDULE_DELETED;   //予定削除
 
         /// <summary>
         /// Produces the header row; its column order must match getLine field for field, or values
