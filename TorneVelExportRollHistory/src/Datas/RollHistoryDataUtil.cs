@@ -216,7 +216,7 @@ namespace TorneVel.ExportRollHistory.Datas
                 return "";
             }
             // Alcohol is stored in hundredths, so 15 becomes "0.15".
-            return ((float)((int)alcohol) / 100.0f).ToString("F2");
+            return (alcohol.Value / 100.0f).ToString("F2");
         }
 
         public static string toCheckS(bool? check)
@@ -225,7 +225,7 @@ namespace TorneVel.ExportRollHistory.Datas
             {
                 return "-";
             }
-            if ((bool)check)
+            if (check.Value)
             {
                 return "〇";
             }
@@ -241,7 +241,7 @@ namespace TorneVel.ExportRollHistory.Datas
                 return "-";
             }
             // Temperature is stored in tenths, so 365 becomes "36.5".
-            return ((float)((int)body_temperature) / 10.0f).ToString("F1");
+            return (body_temperature.Value / 10.0f).ToString("F1");
         }
 
         public static string toBloodPressureS(int? blood_pressure)
@@ -250,7 +250,7 @@ namespace TorneVel.ExportRollHistory.Datas
             {
                 return "-";
             }
-            return ((int)blood_pressure).ToString();
+            return blood_pressure.Value.ToString();
         }
 
         /// <summary>
@@ -264,7 +264,7 @@ namespace TorneVel.ExportRollHistory.Datas
                 return "-";
             }
 
-            var diff_body_temperature = (float)((int)body_temperature) / 10.0f;
+            var diff_body_temperature = body_temperature.Value / 10.0f;
 
             if (body_temperature > 0)
             {
@@ -286,11 +286,11 @@ namespace TorneVel.ExportRollHistory.Datas
             // Same sign rule as temperature: 5 becomes "+5", 0 stays "0".
             if (blood_pressure > 0)
             {
-                return "+" + ((int)blood_pressure).ToString();
+                return "+" + blood_pressure.Value.ToString();
             }
             else
             {
-                return ((int)blood_pressure).ToString();
+                return blood_pressure.Value.ToString();
             }
         }
 
