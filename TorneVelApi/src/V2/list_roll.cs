@@ -53,9 +53,9 @@ namespace TorneVel.Api.V2
 
         internal override void result(BrivaRixResponse response)
         {
-            List<Dictionary<string, BrivaRixValue>> l = response.getContentValuesList();
+            List<Dictionary<string, BrivaRixValue>> contentArray = response.getContentValuesList();
 
-            list = l.Select(o => roll.create(o)).ToList();
+            list = contentArray.Select(o => roll.create(o)).ToList();
         }
 
         /// <summary>

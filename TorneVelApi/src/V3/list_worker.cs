@@ -41,11 +41,11 @@ namespace TorneVel.Api.V3
 
         internal override void result(BrivaRixResponse response)
         {
-            List<Dictionary<string, BrivaRixValue>> l = response.getContentValuesList();
+            List<Dictionary<string, BrivaRixValue>> contentArray = response.getContentValuesList();
 
             // Any missing key or unconvertible value throws here, which the base class reports
             // through Error instead of Success.
-            list = l.Select(o => worker.create(o)).ToList();
+            list = contentArray.Select(o => worker.create(o)).ToList();
         }
 
         public class worker
