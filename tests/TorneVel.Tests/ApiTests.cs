@@ -7,7 +7,8 @@ using static TorneVel.Tests.Stub;
 namespace TorneVel.Tests
 {
     /// <summary>
-    /// One test a job of the client library (../shared/JOBS.md 1 to 13), against the stub server.
+    /// The client library's calls against the stub server, one test each; then a refused call and the
+    /// request queue.
     /// </summary>
     public class ApiTests
     {

@@ -14,7 +14,7 @@ using static TorneVel.Tests.Stub;
 namespace TorneVel.Tests
 {
     /// <summary>
-    /// The export program's jobs (../shared/JOBS.md 14 to 16) through its main window, under Xvfb,
+    /// The export program's login, export and folder opening through its main window, under Xvfb,
     /// against the stub server; then the rules that the CSV rests on.
     /// </summary>
     public class ExportTests
