@@ -8,7 +8,7 @@ namespace TorneVel.Api.V2
     /// </summary>
     public class login : V1.login
     {
-        public string base_name { get; protected set; }   // 基盤の名称
+        public string base_name { get; protected set; }   // 拠点名
         public bool health_opt { get; protected set; }
 
         public login(string login_id, string password)

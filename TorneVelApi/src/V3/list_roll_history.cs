@@ -74,7 +74,7 @@ namespace TorneVel.Api.V3
         }
 
         /// <summary>
-        /// 更新ログ情報情報
+        /// 更新ログ情報
         /// </summary>
         public class roll_history
         {
